@@ -128,8 +128,8 @@ public  class CanControlScript : MonoBehaviour
 
 	void Update ()
 	{
-		// A missing "Sound" key reads as 0, so audio starts muted.
-		if (PlayerPrefs.GetInt ("Sound") == 0) {
+		// Muted while the menu's "Sound Status" is "False".
+		if (PlayerPrefs.GetString ("Sound Status") == "False") {
 			audio.mute = true;
 		} else {
 			audio.mute = false;

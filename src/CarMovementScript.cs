@@ -252,7 +252,7 @@ public class CarMovementScript : MonoBehaviour {
 			PlayerPrefs.SetInt("level12_clr",1);
 			PlayerPrefs.Save();
 		}else if (Application.loadedLevelName=="level 13"&&PlayerPrefs.GetInt("levelclear")==1) {
-			PlayerPrefs.SetInt("level113_clr",1);
+			PlayerPrefs.SetInt("level13_clr",1);
 			PlayerPrefs.Save();
 		}else if (Application.loadedLevelName=="level 14"&&PlayerPrefs.GetInt("levelclear")==1) {
 			PlayerPrefs.SetInt("level14_clr",1);
@@ -277,7 +277,7 @@ public class CarMovementScript : MonoBehaviour {
 			audio.Pause();
 			PlayerPrefs.SetInt ("Finishd", 1);
 			PlayerPrefs.SetInt("levelclear",1);
-			PlayerPrefs.SetInt("level_ads1",1);
+			PlayerPrefs.SetInt("level_ads",1);
 			brakevalue = 40;
 			touchctrls = false;			
 			_gR.completemenu = true;
