@@ -240,7 +240,7 @@ namespace UnityEngine
 		{
 			fingers.RemoveAll(t => t.phase >= TouchPhase.Ended);
 			for (int i = 0; i < fingers.Count; i++)
-				fingers[i] = new Touch { fingerId = fingers[i].fingerId, position = fingers[i].position, start = fingers[i].start, phase = TouchPhase.Stationary };
+				fingers[i] = fingers[i] with { phase = TouchPhase.Stationary };
 			pressed.Clear();
 			released.Clear();
 		}
