@@ -260,7 +260,7 @@ public  class CanControlScript : MonoBehaviour
 		} 
 		
 		
-		if (Input.GetMouseButton(0) && ReverseT.HitTest (Input.mousePosition)) {
+		if (Input.GetMouseButtonDown(0) && ReverseT.HitTest (Input.mousePosition)) {
 			
 			Reverse = !Reverse;
 			
@@ -279,8 +279,8 @@ public  class CanControlScript : MonoBehaviour
 		RR_Transform.Rotate (RR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 
 
-		FR_Transform.localEulerAngles = new Vector3 (0, (steerAngle - FR_Transform.localEulerAngles.z), 0);
-		FL_Transform.localEulerAngles = new Vector3 (0, (steerAngle - FL_Transform.localEulerAngles.z), 0);
+		FR_Transform.localEulerAngles = new Vector3 (FR_Transform.localEulerAngles.x, (steerAngle - FR_Transform.localEulerAngles.z), 0);
+		FL_Transform.localEulerAngles = new Vector3 (FL_Transform.localEulerAngles.x, (steerAngle - FL_Transform.localEulerAngles.z), 0);
 
 
 

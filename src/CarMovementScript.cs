@@ -18,7 +18,7 @@ public class CarMovementScript : MonoBehaviour {
 	public Transform WheelTransRR;
 	
 	//OnScreenControls Button
-	private Rect breakBtnRect = new Rect(Screen.width * (.84f), Screen.height * (.5f), Screen.width * (.1f), Screen.height * (.16f));
+	private Rect breakBtnRect = new Rect(Screen.width * (.84f), Screen.height * (.5f), Screen.width * (.1f), Screen.height * (.2f));
 	/// <summary>
 	/// Touch areas use GUI coordinates (origin top-left) and are sized once from the screen when
 	/// the object is created. At 1920x1080 the reverse area starts at x 1344, y 810 and is 192x216.

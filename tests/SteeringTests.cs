@@ -45,6 +45,8 @@ public class SteeringTests : Play
 		Assert.Equal(new float[] { 100, 100, 100, 100 }, Brake);
 		Do("up 0", "down 0 910 610", "wait 0.1");
 		Assert.Equal(new float[] { -10, -10, -10, -10 }, Motor);
+		Do("up 0", "down 0 1190 580");
+		Assert.Equal(new float[] { -10, -10, -10, -10 }, Motor);
 		Do("up 0", "key a");
 		Assert.True(On("PessengerCam"));
 		Assert.False(On("MainCam"));

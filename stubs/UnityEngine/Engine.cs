@@ -203,6 +203,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(string name) => released.Contains(Enum.Parse<KeyCode>(name, true));
 		public static bool anyKeyDown => pressed.Count > 0 || fingers.Any(t => t.phase == TouchPhase.Began);
 		public static bool GetMouseButton(int button) => button == 0 && fingers.Count > 0 && fingers[0].phase < TouchPhase.Ended;
+		public static bool GetMouseButtonDown(int button) => button == 0 && fingers.Count > 0 && fingers[0].phase == TouchPhase.Began;
 		public static Vector3 mousePosition => fingers.FirstOrDefault().position;
 
 		public static void PressKey(KeyCode key)
