@@ -7,7 +7,8 @@ using UnityEngine.UI;
 public static class Program
 {
 	static readonly string[] wheelNames = { "FL", "FR", "RL", "RR" };
-	static GameObject car;
+	/// <summary>The scene's car, if it has one.</summary>
+	static GameObject car => GameObject.Find("Car");
 
 	public static void Main()
 	{
@@ -25,7 +26,7 @@ public static class Program
 		Screen.height = 720;
 		Engine.scenes.Clear();
 		Engine.scenes.Add(("Menu", BuildMenu));
-		Engine.scenes.Add(("Selection", () => car = null));
+		Engine.scenes.Add(("Selection", () => { }));
 		for (int i = 1; i <= 15; i++)
 			Engine.scenes.Add(("level " + i, BuildLevel));
 		Engine.scenes.Add(("Steering", BuildSteeringWheel));
@@ -186,10 +187,10 @@ public static class Program
 
 	static GameObject Car()
 	{
-		car = new GameObject("Car");
-		car.AddComponent<Rigidbody>();
-		car.AddComponent<AudioSource>();
-		return car;
+		var o = new GameObject("Car");
+		o.AddComponent<Rigidbody>();
+		o.AddComponent<AudioSource>();
+		return o;
 	}
 
 	/// <summary>The four wheel colliders, FL, FR, RL, RR, and their meshes.</summary>
@@ -208,7 +209,6 @@ public static class Program
 
 	static void BuildMenu()
 	{
-		car = null;
 		var camera = new GameObject("Main Camera");
 		camera.AddComponent<AudioSource>();
 		var menu = camera.AddComponent<Menu>();

@@ -56,7 +56,7 @@ namespace UnityEngine
 				if (g != null && o.active)
 					GUI.Draw("GUITexture", ToGui(g.pixelInset), o.name, "");
 			}
-			var behaviours = objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			var behaviours = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 			foreach (var b in behaviours.Where(b => !b.started && b.gameObject.active))
 			{
 				b.started = true;
