@@ -101,7 +101,7 @@ public class CarMovementScript : MonoBehaviour {
 		//anti-Rool Drift
 		Vector3 com = rigidbody.centerOfMass;
 		// Lowering the centre of mass to 1 unit below the origin makes the car harder to roll.
-		com.y = -(1.0f);
+		com.y = -1.0f;
 		rigidbody.centerOfMass = com;
 		
 		titleStyletime = new GUIStyle ();
@@ -166,8 +166,7 @@ public class CarMovementScript : MonoBehaviour {
 		EngineRPM = (WheelColFL.rpm + WheelColFR.rpm) / 2;
 		// Pitch is 1 at standstill and rises by the mean front-wheel rpm over MaxEngineRPM. For
 		// example, 150 rpm with a max of 300 gives 1.5. Abs makes reversing raise it the same way.
-		string eRPM = (((Mathf.Abs(EngineRPM / MaxEngineRPM)) + 1d)).ToString();
-		audio.pitch = float.Parse (eRPM);
+		audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 1;
 
 		
 		if (touchctrls == true) {
