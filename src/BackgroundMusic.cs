@@ -10,7 +10,6 @@ public class BackgroundMusic : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		string q = PlayerPrefs.GetString ("Music On");
 		// A missing "Music" key reads as 0, so musicOff also shows.
 		if (PlayerPrefs.GetInt("Music") == 0) {
 			musicOff.SetActive (true);
