@@ -102,7 +102,6 @@ public  class CanControlScript : MonoBehaviour
 	void Start ()
 	{
 		Time.timeScale = 1f;
-		Time.timeScale = 1f;
 		// These replace any Inspector values: top speed 80 km/h, 120 seconds on the clock.
 		TopSpeed = 80;
 		GoalTimer = 120f;
