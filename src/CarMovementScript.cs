@@ -18,7 +18,7 @@ public class CarMovementScript : MonoBehaviour {
 	public Transform WheelTransRR;
 	
 	//OnScreenControls Button
-	private Rect breakBtnRect = new Rect(Screen.width * (.84f), Screen.height * (.5f), Screen.width * (.1f), Screen.height * (.2f));
+	private Rect brakeBtnRect = new Rect(Screen.width * (.84f), Screen.height * (.5f), Screen.width * (.1f), Screen.height * (.2f));
 	/// <summary>
 	/// Touch areas use GUI coordinates (origin top-left) and are sized once from the screen when
 	/// the object is created. At 1920x1080 the reverse area starts at x 1344, y 810 and is 192x216.
@@ -33,7 +33,7 @@ public class CarMovementScript : MonoBehaviour {
 	[Header("Anti Roll Drift")]
 	public float AntiRoll;
 	private float brakevalue;
-	private float v;
+	private float motorTorque;
 	
 	private string textTime;
 	private float levelTime;
@@ -93,7 +93,7 @@ public class CarMovementScript : MonoBehaviour {
 		audiooff = false;
 		pauseAds = false;
 		// Graphics must sit on this same GameObject; it owns the menu flags set below.
-		_gR = GetComponent<Graphics>();
+		graphics = GetComponent<Graphics>();
 		// A menu in the previous scene may have left time frozen.
 		Time.timeScale = 1;
 		displayGui = true;
@@ -135,8 +135,8 @@ public class CarMovementScript : MonoBehaviour {
 		WheelTransFR.localEulerAngles = new Vector3 (WheelTransFR.localEulerAngles.x, WheelColFR.steerAngle - WheelTransFR.localEulerAngles.z, WheelTransFR.localEulerAngles.z);
 
 		//FourMotor
-		WheelColRR.motorTorque = v;
-		WheelColRL.motorTorque = v;
+		WheelColRR.motorTorque = motorTorque;
+		WheelColRL.motorTorque = motorTorque;
 		
 		//Break
 		if (Input.GetKey ("space")) {
@@ -181,26 +181,26 @@ public class CarMovementScript : MonoBehaviour {
 								inputPos.y = Screen.height - inputPos.y;
 
 								// Every touch is tested against all three areas. With several
-								// touches, the last match decides v.
+								// touches, the last match decides motorTorque.
 								if (btnForwardRect.Contains (inputPos)) {
 										brakevalue = 0f;
 										MainCam.SetActive(true);
 										ReversCam.SetActive(false);
-										v = 25;
+										motorTorque = 25;
 								}
-								if (breakBtnRect.Contains (inputPos)) {
-										v = 0;
+								if (brakeBtnRect.Contains (inputPos)) {
+										motorTorque = 0;
 										brakevalue = 40f;
 								}
 								if (RevBtnRect.Contains (inputPos)) {
 										Invoke ("ReversCamACT", 0);
 										brakevalue = 0f;
-										v = -15;
+										motorTorque = -15;
 								}
 						}
 				} else {
 						// With no touch the car coasts; brakevalue is left as it was.
-						v = 0;
+						motorTorque = 0;
 				}
 		}
 		// Both run every frame, including while time is frozen.
@@ -279,7 +279,7 @@ public class CarMovementScript : MonoBehaviour {
 			PlayerPrefs.SetInt("level_ads",1);
 			brakevalue = 40;
 			touchctrls = false;			
-			_gR.completemenu = true;
+			graphics.completemenu = true;
 			displayGui = false;
 			Time.timeScale = 0;
 							
@@ -289,7 +289,7 @@ public class CarMovementScript : MonoBehaviour {
 			audio.Pause();
 
 			PlayerPrefs.SetInt("gameover_ads",1);
-			_gR.failedmenu = true;
+			graphics.failedmenu = true;
 			PlayerPrefs.SetInt("GameOver", 1); 
 			touchctrls = false;
 			displayGui = false;
@@ -318,7 +318,7 @@ public class CarMovementScript : MonoBehaviour {
 	
 	void destroy1()
 	{
-		_gR.failedmenu = true;
+		graphics.failedmenu = true;
 		Time.timeScale=0;
 
 	}
@@ -333,7 +333,7 @@ public class CarMovementScript : MonoBehaviour {
 		// The cast truncates, so failure triggers once under one second remains; 0.7 already reads
 		// as 0.
 		if((int)levelTime == 0) {
-			_gR.failedmenu = true;
+			graphics.failedmenu = true;
 			displayGui = false;
 			Time.timeScale = 0;
 		}
@@ -351,12 +351,12 @@ public class CarMovementScript : MonoBehaviour {
 		}
 		
 		//pauseGame
-		if (!_gR.failedmenu && !_gR.completemenu) {
+		if (!graphics.failedmenu && !graphics.completemenu) {
 			if (GUI.Button (new Rect (Screen.width * (.89f), Screen.height * (.04f), Screen.height * (0.13f), Screen.height * (0.13f)), string.Empty,NewGUI.customStyles[3])) {
 				// count_1 counts how many times pause was pressed.
 				count_1 += 1;
 				
-				_gR.pausemenu = true;
+				graphics.pausemenu = true;
 				audio.Pause();
 				PlayerPrefs.SetInt("SteeringWheel", 0);
 				Time.timeScale = 0;
@@ -398,7 +398,7 @@ public class CarMovementScript : MonoBehaviour {
 	public float EngineRPM;
 	public AudioClip EngineSound;
 
-	Graphics _gR;
+	Graphics graphics;
 	public GameObject MainCam;
 	public GameObject ReversCam;
 }
